@@ -81,7 +81,7 @@ public class Effect : MonoBehaviour {
 		TE.SetText (T, C);
 	}
 	
-	static public void CreateObjectEffect(EffectType  E,Vector3 Position,Transform Parent)
+	static public void CreateObjectEffect(EffectType  E,Vector3 Position,Transform Parent = null)
 	{
 		// EffectType.None spawns nothing, and spawned effects follow Parent from then on.
 		switch(E){

@@ -183,7 +183,7 @@ namespace melveRio
                 // Copy the returned data into our stringbuilder
                 for (int i = 0; i < bytesReturned - 1; i++)
                 {
-                    sections.Append((char)Marshal.ReadByte(new IntPtr(pReturnedString.ToInt32() + i)));
+                    sections.Append((char)Marshal.ReadByte(new IntPtr(pReturnedString.ToInt64() + i)));
                 }
             }
             finally
