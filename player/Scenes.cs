@@ -42,7 +42,49 @@ public static class Scenes
 		Obj("EventSystem", null, 0, 0, 0).AddComponent<EventSystem>();
 		Obj("LeaderBoard", null, 0, 0, 0).AddComponent<LeaderBoardControl>();
 		Obj("FBControl", null, 0, 0, 0).AddComponent<FBControl>();
+		GameManager game = Obj("GameManager", null, 0, 0, 0).AddComponent<GameManager>();
+		game.SoundObject = sound;
+		game.ShadowCurve = Curve(0, 0, 0.5f, 0.5f, 1, 0);
+		game.Curve = Curve(0, 0, 1, 1);
+		GameObject die;
+		Effect effect = Effects(out die);
+		GameObject bullet = new GameObject("Bullet");
+		Bullet shot = bullet.AddComponent<Bullet>();
+		shot.BulletAnim = Curve(0, 0, 1, 1);
+		shot.BulletMaterial = new[] { Mat(), Mat(), Mat() };
+		shot.BulletObject = Obj("BulletGraphic", bullet, 0, 0, 0).AddComponent<MeshRenderer>();
+		UnityHost.Prefab(bullet);
+		game.SpawnPointScript = SpawnRooms();
+		MonsterController monsters = game.MonsterControl = Obj("MonsterController", null, 0, 0, 0).AddComponent<MonsterController>();
+		monsters.Room1Monster = new[] { Monster("Red Walker", "Monster", true), Monster("Purple Walker", "Monster", true), Monster("Blue Walker", "Monster", true) };
+		monsters.Room2Monster = new[] { Monster("Red Jumper", "Monster", true), Monster("Purple Jumper", "Monster", true), Monster("Blue Jumper", "Monster", true) };
+		monsters.Room3Monster = new[] { Monster("Big Boss", "BigBoss", false), Monster("Normal Boss", "NormalBoss", false), Monster("Small Boss", "SmallBoss", false) };
+		game.BackGround = Rooms(game.AddMonsterObject = new GameObject[3]);
+		game.KeyGame = KeyObject();
 
+		// The camera carries the UI, which sits between it and the game (world z -90 to -60).
+		GameObject cam = game.CameraObject = MainCamera();
+		CameraEffect shake = cam.AddComponent<CameraEffect>();
+		shake.ContactAnimation = Curve(0, 0, 0.25f, 1, 0.5f, -1, 0.75f, 0.5f, 1, 0);
+		shake.RedObject = Obj("RedFlash", cam, 0, 0, 50);
+		Quad(shake.RedObject);
+		shake.RedObject.AddComponent<AutoBlur>();
+		shake.RedObject.SetActive(false);
+		Score score = Obj("Score", cam, 354, 340, 30).AddComponent<Score>();
+		score.gameObject.AddComponent<UIAutoAdjustScreenPosition>().XPosition = 158;
+		Obj("TotalScore", score.gameObject, 0, 0, 0).AddComponent<TextMesh>();
+		score.Bullet = bullet;
+		game.TimeG = TimeBar(cam);
+		game.PB = Power(cam);
+		game.Popup = Popup(cam);
+		Title(cam);
+		Tutorial(cam, bullet, effect.SmokeEffect, die);
+		Pause(cam);
+	}
+
+	// Effect with its two particle systems and prefabs; die is the die effect's prefab.
+	static Effect Effects(out GameObject die)
+	{
 		Effect effect = Obj("Effect", null, 0, 0, 0).AddComponent<Effect>();
 		Obj("StarEffect", effect.gameObject, 0, 0, 0).AddComponent<ParticleSystem>();
 		Obj("LightEffect", effect.gameObject, 0, 0, 0).AddComponent<ParticleSystem>();
@@ -52,7 +94,7 @@ public static class Scenes
 		anim.TO = text.AddComponent<TextOutline>();
 		UnityHost.Prefab(text);
 		effect.TextEffect = text;
-		GameObject die = new GameObject("DieEffect");
+		die = new GameObject("DieEffect");
 		DieEffect dieEffect = die.AddComponent<DieEffect>();
 		dieEffect.MF = Quad(die);
 		dieEffect.Anim = Curve(0, 0, 1, 1);
@@ -62,28 +104,17 @@ public static class Scenes
 		effect.SmokeEffect = Puff("SmokeEffect");
 		effect.BossDieEffect = Puff("BossDieEffect");
 		effect.EggHitEffect = Puff("EggHitEffect");
+		return effect;
+	}
 
-		GameObject bullet = new GameObject("Bullet");
-		Bullet shot = bullet.AddComponent<Bullet>();
-		shot.BulletAnim = Curve(0, 0, 1, 1);
-		shot.BulletMaterial = new[] { Mat(), Mat(), Mat() };
-		shot.BulletObject = Obj("BulletGraphic", bullet, 0, 0, 0).AddComponent<MeshRenderer>();
-		UnityHost.Prefab(bullet);
-
-		SpawnPoint spawn = Obj("SpawnPoint", null, 0, 0, 0).AddComponent<SpawnPoint>();
-		SpawnRooms(spawn.gameObject);
-
-		MonsterController monsters = Obj("MonsterController", null, 0, 0, 0).AddComponent<MonsterController>();
-		monsters.Room1Monster = new[] { Monster("Red Walker", "Monster", true), Monster("Purple Walker", "Monster", true), Monster("Blue Walker", "Monster", true) };
-		monsters.Room2Monster = new[] { Monster("Red Jumper", "Monster", true), Monster("Purple Jumper", "Monster", true), Monster("Blue Jumper", "Monster", true) };
-		monsters.Room3Monster = new[] { Monster("Big Boss", "BigBoss", false), Monster("Normal Boss", "NormalBoss", false), Monster("Small Boss", "SmallBoss", false) };
-
+	// BackGround1..3 at their rooms, each with its walls, egg, two interactive objects and a background object.
+	static GameObject Rooms(GameObject[] eggs)
+	{
 		GameObject backGround = Obj("BackGround", null, 0, 0, 0);
 		GameObject dust = Obj("Dust", backGround, 0, 0, -20);
 		dust.AddComponent<ParticleSystem>();
 		dust.AddComponent<ZEffect>();
 		string[][] things = { new[] { "Skull", "Torch" }, new[] { "Tree", "BBQ" }, new[] { "BBQ", "Skull" } };
-		GameObject[] eggs = new GameObject[3];
 		for (int n = 1; n <= 3; n++)
 		{
 			GameObject room = Obj("BackGround" + n, backGround, (n - 1) * RoomWidth, 0, 0);
@@ -100,7 +131,12 @@ public static class Scenes
 			nest.Anim = Skel(Obj("NestGraphic", nest.gameObject, 0, 0, 0));
 			Sphere(Obj("NestTouch", nest.gameObject, 0, 0, -30), "TouchBGObject", 50);
 		}
+		return backGround;
+	}
 
+	// Not reached by the game (nothing calls GameManager.ToKey), but its Awake runs.
+	static Key KeyObject()
+	{
 		Key key = Obj("Key", null, 0, 0, 0).AddComponent<Key>();
 		key.KeyGame = Skel(Obj("KeyGame", Obj("KeyHolder", key.gameObject, 0, 0, 0), 0, 0, 0));
 		key.LightObject = Obj("KeyLight", Obj("LightHolder", key.gameObject, 0, 0, 0), 0, 0, 0);
@@ -108,21 +144,23 @@ public static class Scenes
 		key.ColliderObject.SetActive(false);
 		key.KeyAnim = key.KeyMove = Curve(0, 0, 1, 1);
 		key.StartE = Obj("KeyStars", key.gameObject, 0, 0, 0).AddComponent<ParticleSystem>();
+		key.Chair = Obj("Chair", key.gameObject, 0, 0, 0);
+		GameObject coin = new GameObject("Coin");
+		Coin c = coin.AddComponent<Coin>();
+		c.CoinScale = c.CoinShadow = Curve(0, 0, 1, 1);
+		c.GraphicObject = Obj("CoinGraphic", coin, 0, 0, 0);
+		Skel(c.GraphicObject);
+		c.ColliderObject = Obj("CoinTouch", coin, 0, 0, -30);
+		Sphere(c.ColliderObject, "Coin", 40);
+		c.ShadowObject = Obj("CoinShadow", coin, 0, 0, 9);
+		Quad(Obj("CoinShadowGraphic", c.ShadowObject, 0, 0, 0));
+		UnityHost.Prefab(coin);
+		key.Coin = coin;
+		return key;
+	}
 
-		// The camera carries the UI, which sits between it and the game (world z -90 to -60).
-		GameObject cam = MainCamera();
-		CameraEffect shake = cam.AddComponent<CameraEffect>();
-		shake.ContactAnimation = Curve(0, 0, 0.25f, 1, 0.5f, -1, 0.75f, 0.5f, 1, 0);
-		shake.RedObject = Obj("RedFlash", cam, 0, 0, 50);
-		Quad(shake.RedObject);
-		shake.RedObject.AddComponent<AutoBlur>();
-		shake.RedObject.SetActive(false);
-
-		Score score = Obj("Score", cam, 354, 340, 30).AddComponent<Score>();
-		score.gameObject.AddComponent<UIAutoAdjustScreenPosition>().XPosition = 158;
-		Obj("TotalScore", score.gameObject, 0, 0, 0).AddComponent<TextMesh>();
-		score.Bullet = bullet;
-
+	static TimeGame TimeBar(GameObject cam)
+	{
 		TimeGame time = Obj("TimeGame", cam, -354, 340, 30).AddComponent<TimeGame>();
 		time.gameObject.AddComponent<UIAutoAdjustScreenPosition>();
 		time.GreenBar = Bar(time.gameObject, "GreenBar", true);
@@ -131,7 +169,11 @@ public static class Scenes
 		Bar(time.gameObject, "BonusBar", false);
 		Obj("ClockPosition", time.gameObject, -120, 0, 0);
 		time.Clock = Clock();
+		return time;
+	}
 
+	static PowerBar Power(GameObject cam)
+	{
 		PowerBar power = Obj("PowerBar", cam, 0, -340, 30).AddComponent<PowerBar>();
 		power.OutBar = Obj("OutBar", power.gameObject, 0, 0, 0);
 		power.InBar = Obj("InBar", power.gameObject, 0, 0, -1);
@@ -141,21 +183,23 @@ public static class Scenes
 		power.Effect = Skel(Obj("PowerEffect", power.gameObject, 0, 0, -2));
 		power.Effect.gameObject.SetActive(false);
 		power.EffectColor = new[] { Data(), Data(), Data() };
+		return power;
+	}
 
-		WinOrLose popup = Popup(cam);
-
+	static void Title(GameObject cam)
+	{
 		GameObject page;
-		UIControl title = Panel(cam, "Title", out page);
-		TitleScreenControl titleControl = title.gameObject.AddComponent<TitleScreenControl>();
-		Click(Button(page, "Play", 0, -60), titleControl.Onclick_Play);
-		titleControl.btnShare = Click(Button(page, "Facebook", -240, -220), titleControl.Onclick_Facebook);
-		Click(Button(page, "Twitter", 0, -220), titleControl.Onclick_Twitter);
-		titleControl.btnLeaderBoard = Click(Button(page, "Leaderboard", 240, -220), titleControl.Onclick_LeaderBoard);
+		TitleScreenControl title = Panel(cam, "Title", out page).gameObject.AddComponent<TitleScreenControl>();
+		Click(Button(page, "Play", 0, -60), title.Onclick_Play);
+		title.btnShare = Click(Button(page, "Facebook", -240, -220), title.Onclick_Facebook);
+		Click(Button(page, "Twitter", 0, -220), title.Onclick_Twitter);
+		title.btnLeaderBoard = Click(Button(page, "Leaderboard", 240, -220), title.Onclick_LeaderBoard);
+	}
 
-		Tutorial(cam, bullet, effect.SmokeEffect, die);
-
-		UIControl pausePanel = Panel(cam, "Pause", out page);
-		UIPauseControl pause = pausePanel.gameObject.AddComponent<UIPauseControl>();
+	static void Pause(GameObject cam)
+	{
+		GameObject page;
+		UIPauseControl pause = Panel(cam, "Pause", out page).gameObject.AddComponent<UIPauseControl>();
 		GameObject level = UnityHost.NewUI("PauseLevel");
 		Place(level, page, 0, 120, 0);
 		pause.txtLevel = level.AddComponent<Text>();
@@ -164,20 +208,6 @@ public static class Scenes
 		Click(Button(page, "Home", -200, -120), pause.Onclick_home);
 		Click(Button(page, "Replay", 200, -120), pause.Onclick_Replay);
 		Click(Button(cam, "Button Pause", 460, 340), pause.show).interactable = false;
-
-		GameManager game = Obj("GameManager", null, 0, 0, 0).AddComponent<GameManager>();
-		game.SpawnPointScript = spawn;
-		game.MonsterControl = monsters;
-		game.TimeG = time;
-		game.KeyGame = key;
-		game.BackGround = backGround;
-		game.Popup = popup;
-		game.CameraObject = cam;
-		game.AddMonsterObject = eggs;
-		game.SoundObject = sound;
-		game.PB = power;
-		game.ShadowCurve = Curve(0, 0, 0.5f, 0.5f, 1, 0);
-		game.Curve = Curve(0, 0, 1, 1);
 	}
 
 	static GameObject MainCamera()
@@ -191,8 +221,9 @@ public static class Scenes
 	}
 
 	// Per room: the center rectangle, a start rectangle per on-screen weight, the Run and Jump spots in and out, no bad points.
-	static void SpawnRooms(GameObject spawn)
+	static SpawnPoint SpawnRooms()
 	{
+		GameObject spawn = Obj("SpawnPoint", null, 0, 0, 0);
 		float[][] start = { ReadINI.PercentageOfSpwanPointOnScreenInRoom1, ReadINI.PercentageOfSpwanPointOnScreenInRoom2, ReadINI.PercentageOfSpwanPointOnScreenInRoom3 };
 		float[][] walk = { ReadINI.PercentageOfSpwanPointOutScreenWalkInRoom1, ReadINI.PercentageOfSpwanPointOutScreenWalkInRoom2, ReadINI.PercentageOfSpwanPointOutScreenWalkInRoom3 };
 		float[][] jump = { ReadINI.PercentageOfSpwanPointOutScreenJumpInRoom1, ReadINI.PercentageOfSpwanPointOutScreenJumpInRoom2, ReadINI.PercentageOfSpwanPointOutScreenJumpInRoom3 };
@@ -214,6 +245,7 @@ public static class Scenes
 			}
 			Obj("Room" + n + " (BadPoint)", spawn, x, 0, 0);
 		}
+		return spawn.AddComponent<SpawnPoint>();
 	}
 
 	static void Rect(GameObject parent, string name, float x, float y, float angle, float width, float height)
@@ -359,6 +391,7 @@ public static class Scenes
 		UIControl panel = Panel(cam, "Tutorial", out page);
 		UIIntructionControl tutorial = panel.gameObject.AddComponent<UIIntructionControl>();
 		AnimationClip clip = new AnimationClip();
+		clip.length = 3.5f;
 		for (int i = 1; i <= 5; i++)
 			clip.AddEvent(new AnimationEvent { time = 0.6f * i, functionName = "hitCoconut_" + i });
 		panel.gameObject.AddComponent<Animation>().clip = clip;
@@ -454,10 +487,8 @@ public static class Scenes
 
 	static MeshFilter Quad(GameObject g)
 	{
-		MeshFilter filter = g.AddComponent<MeshFilter>();
-		filter.mesh = new Mesh();
 		g.AddComponent<MeshRenderer>().material = Mat();
-		return filter;
+		return g.AddComponent<MeshFilter>();
 	}
 
 	static Material Mat()

@@ -34,14 +34,13 @@ public abstract class UITweener : MonoBehaviour
 		if (startAt < 0f) startAt = Time.time + delay;
 		if (Time.time < startAt - 1e-4f) return;
 		factor += direction * (duration > 0f ? Time.deltaTime / duration : 1f);
-		bool done = false;
-		if (style == Style.Loop) factor -= Mathf.Sign(factor) * (factor > 1f || factor < 0f ? 1f : 0f);
-		else if (style == Style.PingPong && (factor > 1f || factor < 0f))
+		bool done = style == Style.Once && (factor >= 1f || factor <= 0f);
+		if (style == Style.Loop && (factor > 1f || factor < 0f)) factor -= Mathf.Sign(factor);
+		if (style == Style.PingPong && (factor > 1f || factor < 0f))
 		{
 			factor = factor > 1f ? 2f - factor : -factor;
 			direction = -direction;
 		}
-		else if (style == Style.Once && (factor >= 1f || factor <= 0f)) done = true;
 		factor = Mathf.Clamp01(factor);
 		OnUpdate(factor);
 		if (done) enabled = false;

@@ -8,7 +8,7 @@ public class SkeletonDataAsset : UnityEngine.Object
 	internal readonly Dictionary<string, float> durations = new Dictionary<string, float>();
 
 	// Fills the asset in code: an animation of this name lasting this many seconds.
-	public SkeletonDataAsset Add(string animationName, float duration)
+	public SkeletonDataAsset AddAnimation(string animationName, float duration)
 	{
 		durations[animationName] = duration;
 		return this;

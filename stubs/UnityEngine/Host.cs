@@ -121,15 +121,15 @@ namespace UnityEngine
 		internal static void DestroyNow(Object o)
 		{
 			if (o == null) return;
-			o.destroyed = true;
 			Component comp = o as Component;
-			if (comp != null && !(comp is Transform)) { comp.gameObject.components.Remove(comp); return; }
-			GameObject g = comp != null ? comp.gameObject : o as GameObject;
-			if (g == null) return;
-			g.destroyed = true;
-			foreach (Component c in g.components) c.destroyed = true;
+			if (comp is Transform) o = comp.gameObject;
+			else if (comp != null) { comp.destroyed = true; comp.gameObject.components.Remove(comp); return; }
+			GameObject g = o as GameObject;
+			if (g == null) { o.destroyed = true; return; }
 			foreach (Transform t in g.transform.children.ToArray()) DestroyNow(t.gameObject);
 			g.transform.parent = null;
+			g.destroyed = true;
+			foreach (Component c in g.components) c.destroyed = true;
 			objects.Remove(g);
 		}
 
