@@ -12,10 +12,10 @@ using Xunit;
 public abstract class Game : IDisposable
 {
 	readonly TextWriter console = Console.Out;
-	protected readonly StringWriter Log = new StringWriter();
+	readonly StringWriter log = new StringWriter();
 
 	// Unity's statics and the game's live on between scenes: each test starts from the values the code declares.
-	protected void Start(int seed = 1, RuntimePlatform platform = RuntimePlatform.WindowsPlayer, string prefs = null)
+	protected void Start(RuntimePlatform platform = RuntimePlatform.WindowsPlayer, string prefs = null)
 	{
 		UnityHost.Reset();
 		foreach (Type t in typeof(GameManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
@@ -32,17 +32,22 @@ public abstract class Game : IDisposable
 			cctor.Invoke(null, null);
 		}
 		Directory.SetCurrentDirectory(Path.Combine(AppContext.BaseDirectory, "Game"));
-		UnityHost.PrefsFile = prefs ?? Path.GetTempFileName();
+		UnityHost.PrefsFile = prefs ?? Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		Application.platform = platform;
-		UnityEngine.Random.InitState(seed);
-		Console.SetOut(Log);
+		UnityEngine.Random.InitState(1);
+		Console.SetOut(log);
 		Scenes.Register();
 		UnityHost.Load(0);
 		Run("wait 2.5");
 		Assert.NotNull(GameObject.Find("Play"));
 	}
 
-	public void Dispose() { Console.SetOut(console); }
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		if (UnityHost.PrefsFile != null) File.Delete(UnityHost.PrefsFile);
+		Assert.DoesNotContain("Exception", Output);
+	}
 
 	protected static void Run(string command) { Assert.True(Program.Run(command), command); }
 
@@ -72,7 +77,10 @@ public abstract class Game : IDisposable
 		Assert.Equal(GameManager.State.Game, GameManager.GameScr);
 	}
 
+	protected static void Kill(GameObject monster) { Tap(monster.GetComponent<MonsterMovement>().TouchObject); }
+
 	protected static GameObject[] Monsters { get { return MonsterController.MonsterOnScreen.Cast<GameObject>().Where(g => g).ToArray(); } }
 
-	protected string Sounds { get { return Log.ToString(); } }
+	// What the game wrote: `sound: <clip>` lines, posts, leaderboard lines.
+	protected string Output { get { return log.ToString(); } }
 }
