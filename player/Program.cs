@@ -110,7 +110,8 @@ public static class Program
 			Vector3 p = cam.WorldToScreenPoint(g.transform.position);
 			if (!OnScreen(p))
 				continue;
-			if (g.GetComponent<Button>() != null || g.GetComponent<ButtonSprRenderer>() != null)
+			Button button = g.GetComponent<Button>();
+			if ((button != null && button.interactable) || g.GetComponent<ButtonSprRenderer>() != null)
 				o.WriteLine("button {0} at {1:0},{2:0}", g.name, p.x, p.y);
 			else if (collider != null && collider.enabled && g.tag != "Untagged")
 				o.WriteLine("{0} {1} at {2:0},{3:0}", g.tag, (g.transform.parent ?? g.transform).name, p.x, p.y);

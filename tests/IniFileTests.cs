@@ -13,7 +13,7 @@ public class IniFileTests
 {
 	static string NewFolder()
 	{
-		string d = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		string d = Path.Combine(System.AppContext.BaseDirectory, "ini", Path.GetRandomFileName());
 		Directory.CreateDirectory(Path.Combine(d, "d"));
 		return d;
 	}
