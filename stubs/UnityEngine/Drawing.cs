@@ -16,7 +16,6 @@ namespace UnityEngine
 
 	public class Mesh : Object
 	{
-		internal MeshFilter owner;
 		public Color[] colors = new Color[0];
 		public Vector2[] uv = new Vector2[0];
 	}
@@ -24,17 +23,7 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		Mesh own;
-		// As in Unity, each filter gets its own mesh on first use (a copy of the one it shares, e.g. after Instantiate).
-		public Mesh mesh
-		{
-			get
-			{
-				if (own == null || own.owner != this)
-					own = own == null ? new Mesh { owner = this } : new Mesh { owner = this, colors = own.colors, uv = own.uv };
-				return own;
-			}
-			set { own = value; }
-		}
+		public Mesh mesh { get { return own ?? (own = new Mesh()); } set { own = value; } }
 	}
 
 	public class Renderer : Component
