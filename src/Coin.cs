@@ -33,7 +33,7 @@ public class Coin : MonoBehaviour {
                 Destroy();
             }
         }
-        if (CurrentTime > 0)
+        else if (CurrentTime > 0)
         {
             float N = CurrentTime / GameManager.FrameRate;
             CurrentTime -= 1;

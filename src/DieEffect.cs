@@ -1,7 +1,7 @@
 /*
  * Scales the object along the curve Anim over TimeAnim seconds, multiplied by the base scale given
  * to setLocalScale. Alpha follows the same curve played backward. Awake schedules the object's
- * destruction at TimeAnim.
+ * destruction, and that of its mesh copy, at TimeAnim.
  */
 using UnityEngine;
 
@@ -17,6 +17,7 @@ public class DieEffect : MonoBehaviour {
 	void Awake()
 	{
 		Destroy(this.gameObject,TimeAnim);
+		Destroy(MF.mesh,TimeAnim);
 	}
 	
 	public void setLocalScale(Vector3 scale)

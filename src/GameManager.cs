@@ -511,7 +511,7 @@ public class GameManager : MonoBehaviour {
         if (NumberOfEgg > 0)
         {
             NumberOfEgg--;
-            EggHealth = ReadINI.EggHealth;
+            EggHealth = ReadINI.EggHealth + (ReadINI.EggHealthIncrease * (CurrentLevel-1));
             AddMonsterObject[CurrentRoom - 1].SendMessage("NewEgg");
         }
     }

@@ -97,7 +97,7 @@ public class Key : MonoBehaviour {
             DoorPosition = new Vector3(3220, 11,0);
             CoinPosition[0] = new Vector3(3175, 215, 0);
             CoinPosition[1] = new Vector3(3175, -210, 0);
-            ChairSpeed = 200/TimeKey;
+            ChairSpeed = 200f/TimeKey;
             Sound.PlayOtherAudioClip(Sound.ChairScrollBack,1);
             break;
         }

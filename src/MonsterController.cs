@@ -171,7 +171,7 @@ public class MonsterController : MonoBehaviour {
 		
 		GameObject A = Instantiate (GetRandomMonterArt (Room, Type), new Vector3 (Position.x, Position.y, 0), Quaternion.identity) as GameObject;
 		MonsterMovement x = A.GetComponent<MonsterMovement> ();
-		x.Set (GetMonsterSpeed (Room, Type, GetWave ()), Type, GetMonsterLevel (Room), IsMoveIn, false, FristDirection, GetMonsterMaxMove (Room, Type), GetDistanceToMove (Room, Type), Shell);
+		x.Set (GetMonsterSpeed (Room, Type, GetWave ()), Type, Level, IsMoveIn, false, FristDirection, GetMonsterMaxMove (Room, Type), GetDistanceToMove (Room, Type), Shell);
 		MonsterOnScreen.Add (A);
 		CurrentMonsterAppearDelayTime = MonsterAppearDelayTime;
 		return A;

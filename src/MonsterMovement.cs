@@ -256,7 +256,7 @@ public class MonsterMovement : MonoBehaviour
     void Update()
     {
 
-        if (!IsAtive || (GameManager.GameScr != GameManager.State.ChangeRoom && GameManager.GameScr != GameManager.State.Game) || Type == MonsterType.Type.Stand)
+        if (!IsAtive || (GameManager.GameScr != GameManager.State.ChangeRoom && GameManager.GameScr != GameManager.State.Game) || (Type == MonsterType.Type.Stand && TimeSpiky == 0))
         {
 
             return;
@@ -365,6 +365,7 @@ public class MonsterMovement : MonoBehaviour
                     if (AngleOffSet > 180)
                     {
                         AngleOffSet = Mathf.Abs(360f - AngleOffSet);
+                        Direction = -Direction;
                     }
 
                     TimeChangeDirection = (int)AngleOffSet / 45;

@@ -80,7 +80,7 @@ public class ReadINI : MonoBehaviour {
         if (Application.platform == RuntimePlatform.WindowsEditor)
             iniPath = Path.Combine(iniPath, "CooCooNuts.ini");
         else if (Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer)
-            iniPath = Directory.GetCurrentDirectory() + "\\" + mUnityAssetName + "\\" + mUnityAssetName + ".ini";
+            iniPath = Path.Combine(Directory.GetCurrentDirectory(), mUnityAssetName, mUnityAssetName + ".ini");
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
             iniPath = Path.Combine(iniPath, "CooCooNuts.ini");
         else if (Application.platform == RuntimePlatform.Android)

@@ -93,7 +93,7 @@ public class Score : MonoBehaviour
 		else
 			Effect.CreateTextEffect(Position,"Combo x "+Combo+"\n+"+TotalScoreUp,1.0f,C);
 		ScoreAdd += 100;
-		TimeCombo = (int)(ReadINI.ComboTimeDuration * GameManager.FrameRate);
+		TimeCombo = (int)(ReadINI.ComboTimeDuration / 1000f * GameManager.FrameRate);
 		CurrentColor = C;
 		
 		AddScore(TotalScoreUp);

@@ -10,6 +10,7 @@ public class Shell : MonoBehaviour {
 	
 	public void Set(int Life)
 	{
+		CancelInvoke();
 		CurrentShell = Life - 1;
 		
 		if(CurrentShell == 2)
@@ -41,7 +42,7 @@ public class Shell : MonoBehaviour {
 			ShellObject[CurrentShell].gameObject.SetActive(false);
 
 			CancelInvoke();
-			InvokeRepeating("SetShellEnable",ReadINI.TimeSpikyEnable,ReadINI.TimeSpikyEnable);
+			InvokeRepeating("SetShellEnable",ReadINI.TimeSpikyDisable,ReadINI.TimeSpikyEnable);
 		}
 		else
 		{

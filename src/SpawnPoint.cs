@@ -59,6 +59,7 @@ public class SpawnPoint : MonoBehaviour {
 				D.TimeDelay--;
 			} else {
 				OldSpwanPoint.Remove(D);
+				i--;
 			}
 			
 		}
@@ -70,6 +71,7 @@ public class SpawnPoint : MonoBehaviour {
 				D.TimeDelay--;
 			} else {
 				OldRandomPoint.Remove(D);
+				i--;
 			}
 		}
 		
@@ -276,11 +278,10 @@ public class SpawnPoint : MonoBehaviour {
 			}
 		}
 		
-		// Weighted pick: the roll in [0, TotalP) is shifted up by one, then the loop walks the
-		// running sum and stops at the first weight that covers it, or at the last one. With
-		// weights 10, 30, 60 and none cooling, a roll of 0.5 becomes 1.5 and picks index 0; a roll
-		// of 50 becomes 51, passes 10 and 40, and stops on index 2 as the last.
-		float DeltaP = Random.Range (0.0f, TotalP) + 1;
+		// Weighted pick: the loop walks the running sum and stops at the first weight that covers
+		// the roll in [0, TotalP], or at the last one. With weights 10, 30, 60 and none cooling, a
+		// roll of 0.5 picks index 0; a roll of 50 passes 10 and 40, and stops on index 2 as the last.
+		float DeltaP = Random.Range (0.0f, TotalP);
 		
 		while (DeltaP > CurrentP + Percentage[CurrentIndex] && CurrentIndex < Percentage.Length - 1) {
 			CurrentP += Percentage [CurrentIndex];

@@ -132,7 +132,7 @@ public class TimeGame : MonoBehaviour {
 				ArletTime = 0;
 				ArletBar.SetActive(false);
 			}
-			BonusTime += n + CurrentTimeGame;
+			BonusTime = Mathf.Min(Mathf.Max(BonusTime, CurrentTimeGame) + n, MaxTime);
 			Sound.PlayOtherAudioClip(Sound.TimeAdd,1);
 		}
 		else

@@ -18,8 +18,8 @@ public class IniFileTests
 		return d;
 	}
 
-	// A path as Windows writes it ('\' before the file name), as IniFile expects one.
-	static IniFile NewIni() { return new IniFile(NewFolder() + "/d\\t.ini"); }
+	// A path as the engine gives one, '/' between folders.
+	static IniFile NewIni() { return new IniFile(NewFolder() + "/d/t.ini"); }
 
 	[Fact]
 	public void Values_are_written_and_read_back()

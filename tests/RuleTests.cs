@@ -135,9 +135,14 @@ public class RuleTests : Game
 		Run("wait 1");
 		Assert.Equal(time - 417, TimeGame.CurrentTimeGame);
 		Assert.False(TimeGame.BonusBar.activeSelf);
-		TimeGame.AddTimeGame(200);
+		// A bonus given while one runs up adds to its end, up to the room's time.
+		TimeGame.AddTimeGame(100);
+		TimeGame.AddTimeGame(100);
+		Assert.Equal(time - 217, TimeGame.BonusTime);
 		TimeGame.AddTimeGame(-50);
 		Assert.Equal(time - 267, TimeGame.CurrentTimeGame);
+		TimeGame.AddTimeGame(100000);
+		Assert.Equal(TimeGame.MaxTime, TimeGame.BonusTime);
 		TimeGame.AddTimeGame(-100000);
 		Assert.Equal(0, TimeGame.CurrentTimeGame);
 		Assert.Contains("sound: time_up", Output);
@@ -178,6 +183,10 @@ public class RuleTests : Game
 		Assert.Equal(26, GameManager.EggHealth);
 		Assert.Equal(900 + 400 * 3 + 500 * 4 + 600 * 4 + 700, Score.TotalScore);
 		Assert.True(GameManager.instance.PB.Effect.gameObject.activeSelf);
+		// The combo lasts ComboTimeDuration milliseconds.
+		Run("wait 10.1");
+		Score.IncreaseScore(Vector3.zero, 0, MonsterType.Color.Blue);
+		Assert.Equal(1, Score.Combo);
 	}
 
 	[Theory]
@@ -210,7 +219,23 @@ public class RuleTests : Game
 			Assert.Equal(ReadINI.EggHealth + ReadINI.EggHealthIncrease * (GameManager.CurrentLevel - 1), GameManager.EggHealth);
 		}
 		Assert.Equal(4, GameManager.CurrentLevel);
+		GameManager.NumberOfEgg = 1;
+		GameManager.instance.gameObject.SendMessage("NewEgg");
+		Assert.Equal(ReadINI.EggHealth + ReadINI.EggHealthIncrease * 3, GameManager.EggHealth);
 		Assert.Equal(3 * 1374f, Camera.main.transform.position.x);
 		Assert.Equal(3 * 1374f, GameObject.Find("BackGround1").transform.position.x);
+	}
+
+	[Fact]
+	public void A_coin_collected_as_it_fades_still_flies_to_the_bonus_and_scores()
+	{
+		Start();
+		GameManager.instance.KeyGame.CreateCoin(Vector3.zero);
+		GameObject coin = GameObject.Find("Coin(Clone)");
+		Run("wait 6.6");
+		coin.SendMessage("Collect", 1);
+		Run("wait 1");
+		Assert.False(coin);
+		Assert.Equal(ReadINI.CoinScore, Score.TotalScore);
 	}
 }

@@ -12,7 +12,7 @@ namespace melveRio
         public string path;
 
         [DllImport("KERNEL32.DLL", EntryPoint = "GetPrivateProfileStringW", SetLastError = true, CharSet = CharSet.Unicode, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
-        private static extern int GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, string lpReturnString, int nSize, string lpFilename);
+        private static extern int GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, [Out] char[] lpReturnString, int nSize, string lpFilename);
 
         [DllImport("kernel32", EntryPoint = "GetPrivateProfileStringW", SetLastError = true, CharSet = CharSet.Unicode, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
         private static extern int GetPrivateProfileString(string section,
@@ -40,7 +40,7 @@ namespace melveRio
                 System.IO.FileStream a = f.OpenWrite();
                 a.Close();
             }
-            if (path.LastIndexOf("\\") < 0)
+            if (path.LastIndexOf("\\") < 0 && path.LastIndexOf("/") < 0)
             {                
                 path = f.DirectoryName+'\\' + path;
             }
@@ -151,7 +151,8 @@ namespace melveRio
         {
             string s = readValue(Section, Key, defaultVal.ToString());
             float v = defaultVal;
-            float.TryParse(s, out v);
+            if (!float.TryParse(s, out v))
+                v = defaultVal;
             return v;
         }
 
@@ -205,7 +206,7 @@ namespace melveRio
             StringBuilder sb = new StringBuilder();
             foreach (string p in keysAndValues)
             {
-                sb.AppendLine(p);
+                sb.Append(p).Append('\0');
             }            
             WritePrivateProfileSection(section, sb.ToString(), this.path);
         }
@@ -219,11 +220,11 @@ namespace melveRio
         //Categories + keys
         public List<string> GetCategories()
         {
-            string buffer = new string(' ', 65536);
+            char[] buffer = new string(' ', 65536).ToCharArray();
 
             GetPrivateProfileString(null, null, null, buffer, 65536, path);
 
-            List<string> result = new List<string>(buffer.Split('\0'));
+            List<string> result = new List<string>(new string(buffer).Split('\0'));
 
             result.RemoveRange(result.Count - 2, 2);
             return result;
@@ -231,11 +232,11 @@ namespace melveRio
 
         public List<string> GetKeys(string category)
         {
-            string buffer = new string(' ', 32768);
+            char[] buffer = new string(' ', 32768).ToCharArray();
 
             GetPrivateProfileString(category, null, null, buffer, 32768, path);
 
-            List<string> result = new List<string>(buffer.Split('\0'));
+            List<string> result = new List<string>(new string(buffer).Split('\0'));
 
             result.RemoveRange(result.Count - 2, 2);
 

@@ -227,19 +227,17 @@ int WritePrivateProfileStringW(const uint16_t *sec16, const uint16_t *key16, con
 	return ok;
 }
 
-/* the section's body becomes text's lines; NULL text deletes the section */
+/* the section's body becomes text's lines, each ended by a NUL, the list by one more NUL; NULL text deletes the section */
 long WritePrivateProfileSection(const char *sec, const char *text, const char *path)
 {
 	Ini f = load(path);
 	int h = sec ? find(&f, sec) : -1, at;
 	if (sec && h < 0 && text) add(&f, f.n, "[", sec, "]"), h = f.n - 1;
 	if (h >= 0) drop(&f, text ? h + 1 : h, end_of(&f, h));
-	for (at = h + 1; h >= 0 && text && *text; text += strspn(text, "\r\n")) {
-		int n = strcspn(text, "\r\n");
-		char *line = strndup(text, n), *t = trim(line);
+	for (at = h + 1; h >= 0 && text && *text; text += strlen(text) + 1) {
+		char *line = strdup(text), *t = trim(line);
 		if (*t) add(&f, at++, t, "", "");
 		free(line);
-		text += n;
 	}
 	return save(&f, sec ? path : NULL);
 }
