@@ -50,9 +50,9 @@ public class Coin : MonoBehaviour {
             }
             CurrentTime -= 1;
             if (CurrentTime < -GameManager.FrameRate * (TimeDisappear - 1)) {
-                SkeletonRenderer Shader = GraphicObject.GetComponent<SkeletonRenderer>();
+                SkeletonRenderer GraphicRenderer = GraphicObject.GetComponent<SkeletonRenderer>();
                 float A = 1 - (Mathf.Abs(CurrentTime) - (TimeDisappear - 1) * GameManager.FrameRate) / GameManager.FrameRate;
-                Shader.skeleton.a = A;
+                GraphicRenderer.skeleton.a = A;
                 Effect.SetAlphaObject(ShadowObject.transform.GetChild(0).gameObject, A);
             }
             if (CurrentTime < -GameManager.FrameRate * TimeDisappear) {

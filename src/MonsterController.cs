@@ -156,8 +156,8 @@ public class MonsterController : MonoBehaviour {
 		MonsterType.ShellType Shell = GetShellRoom ();
 		
 		GameObject A = Instantiate (GetRandomMonterArt(Room, Type) , new Vector3 (Position.x, Position.y, 0), Quaternion.identity)as GameObject;
-		MonsterMovement x = A.GetComponent<MonsterMovement> ();
-		x.Set (GetMonsterSpeed (Room, Type, GetWave()), Type, Level, IsMoveIn,true, Vector3.zero, GetMonsterMaxMove(Room, Type), GetDistanceToMove(Room,Type), Shell);
+		MonsterMovement Movement = A.GetComponent<MonsterMovement> ();
+		Movement.Set (GetMonsterSpeed (Room, Type, GetWave()), Type, Level, IsMoveIn,true, Vector3.zero, GetMonsterMaxMove(Room, Type), GetDistanceToMove(Room,Type), Shell);
 		MonsterOnScreen.Add (A);
 		CurrentMonsterAppearDelayTime = MonsterAppearDelayTime;
 		return A;
@@ -170,8 +170,8 @@ public class MonsterController : MonoBehaviour {
 		MonsterType.ShellType Shell = GetShellRoom ();
 		
 		GameObject A = Instantiate (GetRandomMonterArt (Room, Type), new Vector3 (Position.x, Position.y, 0), Quaternion.identity) as GameObject;
-		MonsterMovement x = A.GetComponent<MonsterMovement> ();
-		x.Set (GetMonsterSpeed (Room, Type, GetWave ()), Type, Level, IsMoveIn, false, FristDirection, GetMonsterMaxMove (Room, Type), GetDistanceToMove (Room, Type), Shell);
+		MonsterMovement Movement = A.GetComponent<MonsterMovement> ();
+		Movement.Set (GetMonsterSpeed (Room, Type, GetWave ()), Type, Level, IsMoveIn, false, FristDirection, GetMonsterMaxMove (Room, Type), GetDistanceToMove (Room, Type), Shell);
 		MonsterOnScreen.Add (A);
 		CurrentMonsterAppearDelayTime = MonsterAppearDelayTime;
 		return A;
@@ -185,8 +185,8 @@ public class MonsterController : MonoBehaviour {
 	public void CreatBoss()
 	{
 		GameObject A = Instantiate (Room3Monster [0], new Vector3 (SpawnPoint.ScreenSize.x*2 + 252, -20, 0), Quaternion.identity)as GameObject;
-		MonsterMovement x = A.GetComponent<MonsterMovement> ();
-		x.Set (ReadINI.Room3MonsterBossSpeed, MonsterType.Type.Boss, MonsterType.Level.Level2, false, true, Vector3.zero, 5, ReadINI.Room3DistanceMoveOfBoss, MonsterType.ShellType.None);
+		MonsterMovement Movement = A.GetComponent<MonsterMovement> ();
+		Movement.Set (ReadINI.Room3MonsterBossSpeed, MonsterType.Type.Boss, MonsterType.Level.Level2, false, true, Vector3.zero, 5, ReadINI.Room3DistanceMoveOfBoss, MonsterType.ShellType.None);
 	}
 	
 	public void CreatBossWithDirection(Vector3 Position, Vector3 Direction)
@@ -202,16 +202,16 @@ public class MonsterController : MonoBehaviour {
 
 		GameObject A = Instantiate (Room3Monster [g], new Vector3 (Position.x, Position.y, 0), Quaternion.identity)as GameObject;
 		MonsterOnScreen.Add(A);
-		MonsterMovement x = A.GetComponent<MonsterMovement> ();
-		x.Set (ReadINI.Room3MonsterBossSpeed, MonsterType.Type.Boss, MonsterType.Level.Level2, false, false, Direction, 5, ReadINI.Room3DistanceMoveOfBoss, MonsterType.ShellType.None);
+		MonsterMovement Movement = A.GetComponent<MonsterMovement> ();
+		Movement.Set (ReadINI.Room3MonsterBossSpeed, MonsterType.Type.Boss, MonsterType.Level.Level2, false, false, Direction, 5, ReadINI.Room3DistanceMoveOfBoss, MonsterType.ShellType.None);
 	}
 	
 	public GameObject CreateSmallerBossWithDirection(Vector3 Position, Vector3 FristDirection, int n)
 	{
 		GameObject A = Instantiate (Room3Monster [n], new Vector3 (Position.x, Position.y, 0), Quaternion.identity)as GameObject;
-		MonsterMovement x = A.GetComponent<MonsterMovement> ();
+		MonsterMovement Movement = A.GetComponent<MonsterMovement> ();
 		MonsterType.Type T = MonsterType.Type.Boss;
-		x.Set (ReadINI.Room3MonsterBossSpeed, T, MonsterType.Level.Level2, false, false, FristDirection, 5, ReadINI.Room3DistanceMoveOfBoss, MonsterType.ShellType.None);
+		Movement.Set (ReadINI.Room3MonsterBossSpeed, T, MonsterType.Level.Level2, false, false, FristDirection, 5, ReadINI.Room3DistanceMoveOfBoss, MonsterType.ShellType.None);
 		MonsterOnScreen.Add (A);
 		CurrentMonsterAppearDelayTime = MonsterAppearDelayTime;
 		return A;
@@ -221,8 +221,8 @@ public class MonsterController : MonoBehaviour {
 	{
 		MonsterType.Type T = MonsterType.Type.Stand;
 		GameObject A = Instantiate (GetRandomMonterArt (Room, T), new Vector3 (Position.x, Position.y, 0), Quaternion.identity) as GameObject;
-		MonsterMovement x = A.GetComponent<MonsterMovement> ();
-		x.Set (0, T, MonsterType.Level.Level1, false, false, Direction, 0, 1,MonsterType.ShellType.None);
+		MonsterMovement Movement = A.GetComponent<MonsterMovement> ();
+		Movement.Set (0, T, MonsterType.Level.Level1, false, false, Direction, 0, 1,MonsterType.ShellType.None);
 		MonsterOnScreen.Add (A);
 		return A;
 	}

@@ -76,13 +76,13 @@ public class MonsterMovement : MonoBehaviour
     private bool IsChangeDirectionRotateEffect = true;
 
     private int TimeSpiky = 0;
-    private int IsBlur = 0;
+    private int BlurDirection = 0;
     private int TimeChangeDirection = 0;
-    private int Direction;
+    private int TurnDirection;
     private int NumberOfMove = -1;
     private int MaxMove = 0;
     private int MaxTimeMove = 0;
-    private int IsFastMove = 0;
+    private int NumberOfBossMove = 0;
     private int TimeFreeze = 0;
     private int TimeOut = 0;
     private int DelayTimeChangeDirection = 2;
@@ -157,7 +157,7 @@ public class MonsterMovement : MonoBehaviour
             m.mainTexture = Shadow.GetComponent<MeshRenderer>().material.mainTexture;
             m.color = new Color(1f, 1f, 1f, 0.5f);
             Shadow.GetComponent<MeshRenderer>().material = m;
-            IsFastMove = 1;
+            NumberOfBossMove = 1;
         }
         else if (this.gameObject.name.Contains("Red"))
         {
@@ -228,10 +228,10 @@ public class MonsterMovement : MonoBehaviour
     void LateUpdate()
     {
 
-        if (MonsterAnim != null && IsBlur != 0)
+        if (MonsterAnim != null && BlurDirection != 0)
         {
-            float N = Mathf.Clamp01((float)IsBlur) - (MaxTimeMove - CurrentTimeMove) / TimeBossBlur / GameManager.FrameRate;
-            if (IsBlur == 1)
+            float N = Mathf.Clamp01((float)BlurDirection) - (MaxTimeMove - CurrentTimeMove) / TimeBossBlur / GameManager.FrameRate;
+            if (BlurDirection == 1)
             {
                 MonsterAnim.UpdateAlpha(Mathf.Abs(N), false, Shadow);
             }
@@ -300,20 +300,20 @@ public class MonsterMovement : MonoBehaviour
 
                 int TR = UnityEngine.Random.Range(0, 2);
 
-                if (TR == 0 && IsFastMove > 2)
+                if (TR == 0 && NumberOfBossMove > 2)
                 {
-                    IsFastMove = -1;
+                    NumberOfBossMove = -1;
                     CurrentDirection = Vector3.zero;
                     CurrentTimeMove = MaxTimeMove - TimeBossBlur * GameManager.FrameRate;
-                    IsBlur = -1;
+                    BlurDirection = -1;
                     
                     MonsterAnim.EnableEffect(true);
                     Sound.PlayOtherAudioClip(Sound.BossDisappear, 1f);
                     return;
                 }
 
-                IsFastMove++;
-                if (IsFastMove == 0)
+                NumberOfBossMove++;
+                if (NumberOfBossMove == 0)
                 {
                 	Effect.CreateObjectEffect(Effect.EffectType.Smoke, new Vector3(ColliderObject.transform.position.x, ColliderObject.transform.position.y, GameManager.ShadowDeep - 0.5f));
 
@@ -322,7 +322,7 @@ public class MonsterMovement : MonoBehaviour
                     Effect.CreateObjectEffect(Effect.EffectType.Smoke, new Vector3(ColliderObject.transform.position.x, ColliderObject.transform.position.y, GameManager.ShadowDeep - 0.5f));
                     CurrentDirection = Vector3.zero;
                     CurrentTimeMove = MaxTimeMove - TimeBossBlur * GameManager.FrameRate;
-                    IsBlur = 1;
+                    BlurDirection = 1;
                     
                     MonsterAnim.EnableEffect(false);
                     Sound.PlayOtherAudioClip(Sound.BossAppear, 1f);
@@ -347,12 +347,12 @@ public class MonsterMovement : MonoBehaviour
             else
             {
 
-                float AngleY = Mathf.Atan2(LastDirection.y, LastDirection.x) * Mathf.Rad2Deg;
-                float AngleX = Mathf.Atan2(CurrentDirection.y, CurrentDirection.x) * Mathf.Rad2Deg;
+                float LastAngle = Mathf.Atan2(LastDirection.y, LastDirection.x) * Mathf.Rad2Deg;
+                float CurrentAngle = Mathf.Atan2(CurrentDirection.y, CurrentDirection.x) * Mathf.Rad2Deg;
 
-                Direction = (int)Mathf.Sign(AngleX - AngleY);
+                TurnDirection = (int)Mathf.Sign(CurrentAngle - LastAngle);
 
-                float AngleOffSet = (int)Mathf.Abs(AngleX - AngleY);
+                float AngleOffSet = (int)Mathf.Abs(CurrentAngle - LastAngle);
 
 
 
@@ -365,7 +365,7 @@ public class MonsterMovement : MonoBehaviour
                     if (AngleOffSet > 180)
                     {
                         AngleOffSet = Mathf.Abs(360f - AngleOffSet);
-                        Direction = -Direction;
+                        TurnDirection = -TurnDirection;
                     }
 
                     TimeChangeDirection = (int)AngleOffSet / 45;
@@ -385,7 +385,7 @@ public class MonsterMovement : MonoBehaviour
             if (TimeT % DelayTimeChangeDirection == 0)
             {
 
-                MonsterAnim.SetAnimationCircle(Direction, Type);
+                MonsterAnim.SetAnimationCircle(TurnDirection, Type);
             }
 
             CurrentTimeMove++;
@@ -448,7 +448,7 @@ public class MonsterMovement : MonoBehaviour
 
 
         MonsterAnim.UpdateAlpha(1, false, Shadow);
-        IsBlur = 0;
+        BlurDirection = 0;
 
 
         GetNewDirectionAndTimeMove();
@@ -693,12 +693,12 @@ public class MonsterMovement : MonoBehaviour
     {
 
 
-        if (IsBlur != 0) return;
+        if (BlurDirection != 0) return;
 
         if (IsFirstMove) return;
 
         float Ang = Vector3.Angle(collision.contacts[0].point - ColliderObject.transform.position, CurrentDirection);
-        bool Is = true;
+        bool IsBounce = true;
         switch (Level)
         {
             case MonsterType.Level.Level1:
@@ -718,7 +718,7 @@ public class MonsterMovement : MonoBehaviour
 
                             if (collision.gameObject.tag == "Bush")
                             {
-                                Is = false;
+                                IsBounce = false;
                                 MoveOut(false);
                             }
 
@@ -726,7 +726,7 @@ public class MonsterMovement : MonoBehaviour
                         case MonsterType.Type.Jump:
                             if (collision.gameObject.tag == "Bush" || collision.gameObject.tag == "Wall")
                             {
-                                Is = false;
+                                IsBounce = false;
 
                                 if (collision.gameObject.tag == "Wall")
                                 {
@@ -748,21 +748,21 @@ public class MonsterMovement : MonoBehaviour
         switch (Type)
         {
             case MonsterType.Type.Walk:
-                if (Is)
+                if (IsBounce)
                 {
                     CurrentTimeMove = MaxTimeMove - 5;
                 }
 
                 break;
             case MonsterType.Type.Boss:
-                if (Is)
+                if (IsBounce)
                 {
                     CurrentTimeMove = MaxTimeMove - 5;
                 }
                 break;
         }
 
-         if (Ang < 90 && Is && !IsMoveOut)
+         if (Ang < 90 && IsBounce && !IsMoveOut)
         {
             CurrentDirection = CurrentDirection * -1f;
             IsReduceSpeed = true;
@@ -821,9 +821,9 @@ public class MonsterMovement : MonoBehaviour
         else if (Life > 0 && Life < 3)
         {
 
-            bool Is = MonsterAnim.ShellAmor.RemovePart(Life - 1);
+            bool IsRemoved = MonsterAnim.ShellAmor.RemovePart(Life - 1);
 
-            if (Is)
+            if (IsRemoved)
             {
                 Effect.CreateObjectEffect(Effect.EffectType.Smoke, new Vector3(MonsterAnim.ShellAmor.transform.position.x, MonsterAnim.ShellAmor.transform.position.y, transform.position.z - 10));
 

@@ -106,8 +106,8 @@ public class Score : MonoBehaviour
 	
 	public static bool SaveScore()
 	{
-		int ls = PlayerPrefs.GetInt("TotalScore");
-		if(TotalScore > ls)
+		int HighScore = PlayerPrefs.GetInt("TotalScore");
+		if(TotalScore > HighScore)
 		{
 			PlayerPrefs.SetInt("TotalScore",TotalScore);
 			return true;

@@ -21,7 +21,7 @@ public class TimeGame : MonoBehaviour {
 	public static int ArletSpeed = -3;
 	public static int BonusSpeed = 5;
 	
-	int CurrentValue;
+	int CurrentClock;
 	int NumberOfClock;
 	
 	bool IsCreateClock = false;
@@ -94,7 +94,7 @@ public class TimeGame : MonoBehaviour {
 		MaxTime = CurrentTimeGame;
 		
 		NumberOfClock = ReadINI.TimeClockAppear.Length;
-		CurrentValue = NumberOfClock - 1;
+		CurrentClock = NumberOfClock - 1;
 		
 		ArletBar.SetActive(false);
 		BonusBar.SetActive(false);
@@ -102,10 +102,10 @@ public class TimeGame : MonoBehaviour {
 	
 	public void CreateClock(Vector3 Position)
 	{
-		if(CurrentValue >= 0 && (float)CurrentTimeGame/(float)MaxTime <= ReadINI.TimeClockAppear[CurrentValue]/100f)
+		if(CurrentClock >= 0 && (float)CurrentTimeGame/(float)MaxTime <= ReadINI.TimeClockAppear[CurrentClock]/100f)
 		{
 			Instantiate(Clock,new Vector3(Position.x,Position.y, GameManager.BackGroundDeep - 1),Quaternion.identity);
-			CurrentValue --;
+			CurrentClock --;
 		}
 	}
 
