@@ -12,7 +12,7 @@ public class AutoBlur : MonoBehaviour {
 	
 	void Update () {
 	
-		MeshFilter MF = (MeshFilter)gameObject.GetComponent<MeshFilter>();
+		MeshFilter MF = gameObject.GetComponent<MeshFilter>();
 		
 		Color[] color1 = new Color[4];
 		float C =Mathf.PingPong( Time.time*TimeScale, MaxValue-MinValue)+MinValue;

@@ -22,7 +22,7 @@ public class CameraEffect : MonoBehaviour {
 		if (TimeCameraShaking > 0) {
 			TimeCameraShaking--;
 			
-			float Per = 1-(float)TimeCameraShaking/(float)TimeShaking;
+			float Per = 1-(float)TimeCameraShaking/TimeShaking;
 			
 			// Sets y outright to the curve value times 20 rather than adding an offset, so the
 			// curve's end value decides where the camera rests.

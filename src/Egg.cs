@@ -24,7 +24,6 @@ public class Egg : MonoBehaviour {
     public void ShakEggLittle() {
         FactorShak = 1;
         TimeEggShak = GameManager.FrameRate/2;
-        FactorShak = 1;
     }
     public void NewEgg() {
         EggObject.transform.localPosition = OffPosition + new Vector3(0, 600, 0);
@@ -50,7 +49,7 @@ public class Egg : MonoBehaviour {
     void Update(){
         if (TimeEgg > 0){
             TimeEgg -= 1;
-            float A = (float)TimeEgg / (float)GameManager.FrameRate;
+            float A = (float)TimeEgg / GameManager.FrameRate;
             EggObject.transform.localPosition = OffPosition + new Vector3(0, A, 0) * 600;
             LaObject.transform.localPosition = LaOffPosition + new Vector3(0, 600*A, 0);
         }

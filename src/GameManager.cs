@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI;
 
 public class GameManager : MonoBehaviour {
     
@@ -267,7 +266,7 @@ public class GameManager : MonoBehaviour {
             switch(Tag)
             {
                 case "TouchObject":
-                    Effect.CreateObjectEffect(Effect.EffectType.Smoke,new Vector3(TouchPoint.x,TouchPoint.y, (float)GameManager.ShadowDeep -0.5f)); 
+                    Effect.CreateObjectEffect(Effect.EffectType.Smoke,new Vector3(TouchPoint.x,TouchPoint.y, GameManager.ShadowDeep -0.5f)); 
                     break;
                 case "TouchFireObject":
                     Effect.CreateObjectEffect(Effect.EffectType.Fire,new Vector3(TouchPoint.x,TouchPoint.y, script.GraphicObject.transform.position.z - 1f));
@@ -281,7 +280,7 @@ public class GameManager : MonoBehaviour {
         {
             TimeGame.AddTimeGame(ReadINI.ClockAdd * FrameRate);
             Vector3 _position = HitObject.transform.parent.position;
-            Effect.CreateObjectEffect(Effect.EffectType.Smoke,new Vector3(_position.x, _position.y, (float)GameManager.ShadowDeep - 0.5f));
+            Effect.CreateObjectEffect(Effect.EffectType.Smoke,new Vector3(_position.x, _position.y, GameManager.ShadowDeep - 0.5f));
             HitObject.transform.parent.gameObject.SendMessage("Collect",CurrentRoom);
         }
         else if (Tag == "Coin")
@@ -479,7 +478,7 @@ public class GameManager : MonoBehaviour {
             {
                 EggHealth = 0;
             }
-            float _f = 1f - ((float)EggHealth / (float)(ReadINI.EggHealth + (ReadINI.EggHealthIncrease * (CurrentLevel-1))));
+            float _f = 1f - ((float)EggHealth / (ReadINI.EggHealth + (ReadINI.EggHealthIncrease * (CurrentLevel-1))));
             AddMonsterObject[CurrentRoom - 1].SendMessage("setHealth", _f);
             PB.SetBarGraphic(Score.TotalCombo / 5f, C);
             if (EggHealth == 0)
@@ -489,7 +488,7 @@ public class GameManager : MonoBehaviour {
                 Vector3 _position = new Vector3(e.EggObject.transform.position.x, e.EggObject.transform.position.y, 0f);
                 int NumberOfBossSPawn = ReadINI.NumberOfBossSpawn + (ReadINI.NumberOfBossIncreasePerEgg * (CurrentLevel - 1));
                 MonsterControl.CreateMonstersFromTheFire(Mathf.Clamp(NumberOfBossSPawn,1,8), _position, 2);
-                Effect.CreateObjectEffect(Effect.EffectType.Fire, new Vector3(_position.x, _position.y,(float)FaceEffectDeep));
+                Effect.CreateObjectEffect(Effect.EffectType.Fire, new Vector3(_position.x, _position.y,FaceEffectDeep));
                 e.RemoveEgg();
                 SetPowerBar(false);
             }

@@ -107,7 +107,7 @@ public class Key : MonoBehaviour {
     public bool IsToDoor(bool IsTreasure) {
         if (TimeKey > 0) {
             TimeKey--;
-            float N = (float)TimeKey / (float)(GameManager.FrameRate* TimeToDoor);
+            float N = (float)TimeKey / (GameManager.FrameRate* TimeToDoor);
             KeyGame.transform.parent.position = KeyPosition + Distance *  KeyMove.Evaluate(1-N);
             KeyGame.transform.parent.transform.localScale = Vector3.one * KeyAnim.Evaluate(N);
             LightObject.transform.localEulerAngles += new Vector3(0, 0, 2);

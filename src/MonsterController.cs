@@ -210,8 +210,7 @@ public class MonsterController : MonoBehaviour {
 	{
 		GameObject A = Instantiate (Room3Monster [n], new Vector3 (Position.x, Position.y, 0), Quaternion.identity)as GameObject;
 		MonsterMovement Movement = A.GetComponent<MonsterMovement> ();
-		MonsterType.Type T = MonsterType.Type.Boss;
-		Movement.Set (ReadINI.Room3MonsterBossSpeed, T, MonsterType.Level.Level2, false, false, FristDirection, 5, ReadINI.Room3DistanceMoveOfBoss, MonsterType.ShellType.None);
+		Movement.Set (ReadINI.Room3MonsterBossSpeed, MonsterType.Type.Boss, MonsterType.Level.Level2, false, false, FristDirection, 5, ReadINI.Room3DistanceMoveOfBoss, MonsterType.ShellType.None);
 		MonsterOnScreen.Add (A);
 		CurrentMonsterAppearDelayTime = MonsterAppearDelayTime;
 		return A;

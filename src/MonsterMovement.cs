@@ -230,7 +230,7 @@ public class MonsterMovement : MonoBehaviour
 
         if (MonsterAnim != null && BlurDirection != 0)
         {
-            float N = Mathf.Clamp01((float)BlurDirection) - (MaxTimeMove - CurrentTimeMove) / TimeBossBlur / GameManager.FrameRate;
+            float N = Mathf.Clamp01(BlurDirection) - (MaxTimeMove - CurrentTimeMove) / TimeBossBlur / GameManager.FrameRate;
             if (BlurDirection == 1)
             {
                 MonsterAnim.UpdateAlpha(Mathf.Abs(N), false, Shadow);
@@ -409,7 +409,7 @@ public class MonsterMovement : MonoBehaviour
 
 
         GraphicObject.transform.position = new Vector3(GraphicObject.transform.position.x, GraphicObject.transform.position.y, GameManager.GetZPosition(transform.position.y)) + OffSetPosition;
-        Shadow.transform.position = new Vector3(Shadow.transform.position.x, Shadow.transform.position.y, (int)GameManager.ShadowDeep);
+        Shadow.transform.position = new Vector3(Shadow.transform.position.x, Shadow.transform.position.y, GameManager.ShadowDeep);
     }
 
     void SetNextMove(Vector3 Direction)

@@ -383,8 +383,6 @@ public class SpawnPoint : MonoBehaviour {
 		ArrayList TmpP = new ArrayList ();
 		
 		
-		int Cnt = 0;
-		
 		// Spacing puts the first and last columns on the edges: 740/7 ≈ 105.7 across and 480/5 =
 		// 96 up for the default grid.
 		Vector2 V = new Vector2 (Width / (Res [0] - 1), Height / (Res [1] - 1));
@@ -394,7 +392,6 @@ public class SpawnPoint : MonoBehaviour {
 				// z runs from -Res[1] on the bottom row to -1 on the top row, so each row gets its
 				// own depth.
 				TmpP.Add(new Vector3(-Width/2+V.x*x+OffSet.x,-Height/2+V.y*y+OffSet.y,-Res[1]+y));
-				Cnt++;
 			}
 		}
 		

@@ -59,7 +59,7 @@ public class TimeGame : MonoBehaviour {
 		{
 			ArletBar.SetActive(true);
 			ArletTime += ArletSpeed;
-			SetBarGraphic((float)(ArletTime + CurrentTimeGame)/(float)GetMaxTimeGame(GameManager.CurrentRoom),ArletBar);
+			SetBarGraphic((float)(ArletTime + CurrentTimeGame)/GetMaxTimeGame(GameManager.CurrentRoom),ArletBar);
 			if(ArletTime <= 0)
 			{
 				ArletBar.SetActive(false);
@@ -74,7 +74,7 @@ public class TimeGame : MonoBehaviour {
 			if(CurrentTimeGame > BonusTime)
 				CurrentTimeGame = BonusTime;
 			
-			SetBarGraphic((float)BonusTime/(float)GetMaxTimeGame(GameManager.CurrentRoom),BonusBar);
+			SetBarGraphic((float)BonusTime/GetMaxTimeGame(GameManager.CurrentRoom),BonusBar);
 			if(BonusTime <= CurrentTimeGame)
 			{
 				BonusBar.SetActive(false);
@@ -102,7 +102,7 @@ public class TimeGame : MonoBehaviour {
 	
 	public void CreateClock(Vector3 Position)
 	{
-		if(CurrentClock >= 0 && (float)CurrentTimeGame/(float)MaxTime <= ReadINI.TimeClockAppear[CurrentClock]/100f)
+		if(CurrentClock >= 0 && (float)CurrentTimeGame/MaxTime <= ReadINI.TimeClockAppear[CurrentClock]/100f)
 		{
 			Instantiate(Clock,new Vector3(Position.x,Position.y, GameManager.BackGroundDeep - 1),Quaternion.identity);
 			CurrentClock --;
@@ -155,11 +155,11 @@ public class TimeGame : MonoBehaviour {
 		if(CurrentTimeGame > 0)
 		{
 			CurrentTimeGame --;
-			SetGreenBar((float)CurrentTimeGame/(float)GetMaxTimeGame(Room));
+			SetGreenBar((float)CurrentTimeGame/GetMaxTimeGame(Room));
 		}
 		else
 		{
-			SetGreenBar((float)CurrentTimeGame/(float)GetMaxTimeGame(Room));
+			SetGreenBar((float)CurrentTimeGame/GetMaxTimeGame(Room));
 			Sound.StopTicTacSound();
 			GameObject Object = GameObject.Find("GameManager");
 			GameManager GM = Object.GetComponent<GameManager>();	

@@ -6,7 +6,7 @@ public class UIAutoAdjustScreenPosition : MonoBehaviour {
 	
 	void Start () {
 
-		float ScreenRate = (float)Screen.width/(float)Screen.height;
+		float ScreenRate = (float)Screen.width/Screen.height;
 		
 		float Position = 512  * ScreenRate / 4 * 3;
 		

@@ -157,7 +157,6 @@ public class UIIntructionControl : MonoBehaviour {
 
         GameObject eff1 = Instantiate(effect, posEff, Quaternion.identity) as GameObject;
         EffectList.Add(eff1);
-        Effect effktrl = eff1.GetComponent<Effect>();
 
         GameObject b = Instantiate(bullet, coconutList[index].transform.position, Quaternion.identity) as GameObject;
         EffectList.Add(b);
