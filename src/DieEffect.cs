@@ -32,7 +32,7 @@ public class DieEffect : MonoBehaviour {
 		transform.localScale = localscale* Anim.Evaluate(CurrentTime/TimeAnim);
 		
 		Color[] color1 =new Color[4];
-		for(int i=0;i<4;i++)
+		for(int i=0;i<color1.Length;i++)
 		{
 			color1[i] = new Color(1.0f, 1.0f, 1.0f,Anim.Evaluate(1.0f-CurrentTime/TimeAnim));
 		}

@@ -340,9 +340,9 @@ public class GameManager : MonoBehaviour {
         CurrentRoom ++;
         CurrentLevel++;
 
-        if (CurrentRoom > 3)
+        if (CurrentRoom > MaxRoom)
         {
-            CurrentRoom -= 3;
+            CurrentRoom -= MaxRoom;
         }
         CameraPostion += new Vector3(SpawnPoint.ScreenSize.x, 0f, 0f);
         MoveRoom(CurrentRoom, new Vector3(CameraPostion.x,CameraPostion.y, 0f));
@@ -487,7 +487,7 @@ public class GameManager : MonoBehaviour {
                 Egg e = AddMonsterObject[CurrentRoom - 1].GetComponent<Egg>();
                 Vector3 _position = new Vector3(e.EggObject.transform.position.x, e.EggObject.transform.position.y, 0f);
                 int NumberOfBossSPawn = ReadINI.NumberOfBossSpawn + (ReadINI.NumberOfBossIncreasePerEgg * (CurrentLevel - 1));
-                MonsterControl.CreateMonstersFromTheFire(Mathf.Clamp(NumberOfBossSPawn,1,8), _position, 2);
+                MonsterControl.CreateMonstersFromTheFire(Mathf.Clamp(NumberOfBossSPawn,1,MonsterController.Direction.Length), _position, 2);
                 Effect.CreateObjectEffect(Effect.EffectType.Fire, new Vector3(_position.x, _position.y,FaceEffectDeep));
                 e.RemoveEgg();
                 SetPowerBar(false);

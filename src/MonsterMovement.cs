@@ -130,7 +130,7 @@ public class MonsterMovement : MonoBehaviour
 
         MaxMove = MaxM;
 
-        TimeMove = DistanceMove / Speed / 50f;
+        TimeMove = DistanceMove / Speed / GameManager.FrameRate;
 
         TotalDirection = MonsterController.Direction;
         NumberOfMove = -1;
@@ -284,12 +284,12 @@ public class MonsterMovement : MonoBehaviour
 
             if (IsReduceSpeed)
             {
-                transform.position += CurrentDirection.normalized * Speed * .25f * Time.deltaTime * 50;
+                transform.position += CurrentDirection.normalized * Speed * .25f * Time.deltaTime * GameManager.FrameRate;
 
             }
             else
             {
-                transform.position += CurrentDirection.normalized * Speed * Time.deltaTime * 50;
+                transform.position += CurrentDirection.normalized * Speed * Time.deltaTime * GameManager.FrameRate;
 
             }
         }

@@ -226,7 +226,7 @@ public class TimeGame : MonoBehaviour {
 		
 		Color[] Colors = new Color[4];
 		
-		for(int i = 0;i < 4;i ++)
+		for(int i = 0;i < Colors.Length;i ++)
 		{
 			Colors[i] = new Color(1,1,1,f);
 		}
