@@ -27,7 +27,7 @@ public class Bullet : MonoBehaviour {
 		Vector3 V = TargetPosition - transform.position;
 		
 		// LifeCombo keeps the raw combo, but combo 0 is timed as combo 1. Combo 1 gives 0.5 s and
-		// combo 3 gives 0.4 s, which is 30 or 24 frames at FrameRate 60. From combo 11 on, the
+		// combo 3 gives 0.4 s, which is 25 or 20 frames at FrameRate 50. From combo 11 on, the
 		// time is zero or less and the first Update hits at once.
 		if(Combo == 0)
 			Combo = 1;

@@ -25,8 +25,8 @@ public class TextAnim :MonoBehaviour{
 		{
 			CurrentTime++;
 			
-			// With FrameRate 60 and the defaults, 15 growth frames add 1.5 to each axis and 30
-			// shrink frames take 1.5 back, so the text ends at the scale SetSize gave it.
+			// With FrameRate 50 and the defaults, 13 growth frames add 1.3 to each axis and 25
+			// shrink frames take 1.25 back, so the text ends 0.05 larger than the scale SetSize gave it.
 			transform.localScale +=Vector3.one*0.1f*ScaleFacter;
 			transform.localPosition +=new Vector3(0,MoveSpeed,0);
 		}
