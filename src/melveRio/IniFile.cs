@@ -94,7 +94,7 @@ namespace melveRio
             {
                 v = int.Parse(s);
             }
-            catch (Exception e)
+            catch (Exception)
             {
 
             }
@@ -125,7 +125,7 @@ namespace melveRio
             {
                 v = long.Parse(s);
             }
-            catch (Exception e)
+            catch (Exception)
             {
 
             }
@@ -140,7 +140,7 @@ namespace melveRio
             {
                 v = bool.Parse(s);
             }
-            catch (Exception e)
+            catch (Exception)
             {
 
             }
